@@ -1,0 +1,42 @@
+using System;
+using FT;
+
+/// <summary>
+/// Objective: The page that carries the Index control.
+/// </summary>
+public class LBS_Default : System.Web.UI.Page
+{
+    protected UserControls_Index ucIndex;
+
+    /// <summary>
+    /// Page Load event of UI
+    /// </summary>
+    /// <param name="sender">Having page object</param>
+    /// <param name="e">Having EventArgs object</param>
+    protected void Page_Load(Object sender, EventArgs e)
+    {
+        if (Request.QueryString["user"] != null)
+        {
+            SignInStub.SignIn(Request.QueryString["user"]);
+        }
+        if (SessionManager.GetLoggedinUser == null)
+        {
+            Response.StatusCode = 401;
+            Response.End();
+        }
+        string strUserAgent = Request.UserAgent ?? "";
+        bool bTabletDevice = strUserAgent.Contains("iPad");
+        bool bMobileDevice = !bTabletDevice && strUserAgent.Contains("Mobi");
+        ucIndex.IsTabletDevice = bTabletDevice;
+        ucIndex.IsMobileDevice = bMobileDevice;
+        if (bTabletDevice)
+        {
+            ucIndex.SetIndexesForTablet();
+        }
+        else if (!bMobileDevice)
+        {
+            ucIndex.SetIndexes();
+        }
+        ucIndex.GetIndexData();
+    }
+}
