@@ -42,8 +42,8 @@ http {
 }
 CONF
     nginx -c "$RUN/nginx.conf"
-    curl -sf -o /dev/null --retry 60 --retry-connrefused --retry-delay 2 "http://127.0.0.1:8080/LBS/Default.aspx?user=DEMO"
-    echo "LBS site: http://127.0.0.1:8080/LBS/Default.aspx?user=DEMO"
+    curl -sf -o /dev/null --retry 60 --retry-connrefused --retry-delay 2 -u DEMO:demo "http://127.0.0.1:8080/LBS/Default.aspx"
+    echo "LBS site: http://127.0.0.1:8080/LBS/Default.aspx (user DEMO, password demo)"
     ;;
 stop)
     [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -s stop 2> /dev/null || true

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using Npgsql;
 using Xunit;
 
@@ -40,10 +43,11 @@ public class IndexTests
     private static string Page(string strUserCode, string strExchangesAllowed, string strUserAgent, string strIndexRows = "")
     {
         Sql("DELETE FROM users WHERE user_code = '" + strUserCode + "'; DELETE FROM user_indices WHERE user_code = '" + strUserCode + "';"
-            + "INSERT INTO users VALUES ('" + strUserCode + "', '" + strExchangesAllowed + "');"
+            + "INSERT INTO users VALUES ('" + strUserCode + "', '" + strExchangesAllowed + "', '', crypt('pw', gen_salt('bf')));"
             + (strIndexRows == "" ? "" : "INSERT INTO user_indices SELECT '" + strUserCode + "', * FROM (VALUES " + strIndexRows + ") v;"));
-        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1:8080/LBS/Default.aspx?user=" + strUserCode);
+        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1:8080/LBS/Default.aspx");
         request.Headers.UserAgent.ParseAdd(strUserAgent);
+        request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(strUserCode + ":pw")));
         HttpResponseMessage response = httpClient.Send(request);
         response.EnsureSuccessStatusCode();
         return response.Content.ReadAsStringAsync().Result;
@@ -79,6 +83,19 @@ public class IndexTests
         Assert.Contains("href=\"IndexDetailsM.aspx?Index=1\">Nifty</a>", strPage);
         Assert.Contains(">20000.00 ( 1000.00 )</span>", strPage);
         Assert.DoesNotContain("Sensex", strPage);
+    }
+
+    /// <summary>
+    /// Sign-in: a user code with no password or a wrong one is refused
+    /// </summary>
+    [Fact]
+    public void PageRefusesUserWithoutPassword()
+    {
+        Page("T_AUTH", "NSE:EQ", DESKTOP);
+        Assert.Equal(HttpStatusCode.Unauthorized, new HttpClient().GetAsync("http://127.0.0.1:8080/LBS/Default.aspx?user=T_AUTH").Result.StatusCode);
+        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1:8080/LBS/Default.aspx");
+        request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("T_AUTH:wrong")));
+        Assert.Equal(HttpStatusCode.Unauthorized, new HttpClient().Send(request).StatusCode);
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using FT;
 
 /// <summary>
@@ -15,13 +16,16 @@ public class LBS_Default : System.Web.UI.Page
     /// <param name="e">Having EventArgs object</param>
     protected void Page_Load(Object sender, EventArgs e)
     {
-        if (Request.QueryString["user"] != null)
+        string strAuthorization = Request.Headers["Authorization"];
+        if (strAuthorization != null && strAuthorization.StartsWith("Basic "))
         {
-            SignInStub.SignIn(Request.QueryString["user"]);
+            string[] lstCredentials = Encoding.UTF8.GetString(Convert.FromBase64String(strAuthorization.Substring(6))).Split(new char[] { ':' }, 2);
+            SignInStub.SignIn(lstCredentials[0], lstCredentials[1]);
         }
         if (SessionManager.GetLoggedinUser == null)
         {
             Response.StatusCode = 401;
+            Response.AddHeader("WWW-Authenticate", "Basic realm=\"LBS\"");
             Response.End();
         }
         string strUserAgent = Request.UserAgent ?? "";

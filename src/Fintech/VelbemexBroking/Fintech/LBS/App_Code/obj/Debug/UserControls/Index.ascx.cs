@@ -302,7 +302,7 @@ public class UserControls_Index : FT.BaseUC
             }
         }
 
-        if (strExAllowed.Trim() != string.Empty)
+        if (strExAllowed != null && strExAllowed.Trim() != string.Empty)
         {
             string[] indexFields = strExAllowed.Split(("|").ToCharArray());
             int indeces = indexFields.Length - 1;
