@@ -102,26 +102,6 @@ public class UserControls_Index : FT.BaseUC
     protected string strIndexSubscriptionMode = "0";
 
     /// <summary>
-    /// Gets the Profile object
-    /// </summary>
-    protected new DefaultProfile Profile
-    {
-        get
-        {
-            return (DefaultProfile)this.Context.Profile;
-        }
-    }
-    /// <summary>
-    /// Gets the ApplicationInstance object
-    /// </summary>
-    protected new ASP.global_asax ApplicationInstance
-    {
-        get
-        {
-            return (ASP.global_asax)this.Context.ApplicationInstance;
-        }
-    }
-    /// <summary>
     /// Sets whether the request comes from a mobile device
     /// </summary>
     public bool IsMobileDevice
