@@ -412,14 +412,14 @@ public class UserControls_Index : FT.BaseUC
     /// To Add Indices
     /// </summary>
     /// <param name="strExchName">Having  Exchange Name</param>
-    /// <param name="intExchId">Having Exchange Id</param>
+    /// <param name="intToken">Having Token</param>
     /// <param name="tdExchText">Having tdExchText</param>
     /// <param name="tdExchValue">Having tdExchValue</param>
     /// <param name="divExchTextValue">Having divExchTextValue</param>
     /// <param name="imgUp">Having Image Up object</param>
     /// <param name="imgDown">Having Image Down object</param>
     /// <param name="divImgUpDown">Having divImgUpDown</param>
-    private void AddIndex(string strExchName, Int32 intExchId, HtmlGenericControl tdExchText,
+    private void AddIndex(string strExchName, Int32 intToken, HtmlGenericControl tdExchText,
                HtmlGenericControl tdExchValue, HtmlGenericControl divExchTextValue,
                HtmlImage imgUp, HtmlImage imgDown, HtmlGenericControl divImgUpDown, String strNormalExchID)
     {
@@ -430,7 +430,7 @@ public class UserControls_Index : FT.BaseUC
             {
                 foreach (DataRow dr in dsIndexInfo.Tables[0].Rows)
                 {
-                    if (intExchId.ToString() == dr["nToken"].ToString().Trim())
+                    if (intToken.ToString() == dr["nToken"].ToString().Trim())
                     {
                         if (strExchName == "NCDEX AGRI")
                         {
@@ -458,7 +458,7 @@ public class UserControls_Index : FT.BaseUC
             if (bTabletDevice)
             {
                 divExchTextValue.Attributes.Add("mktId", strNormalExchID);
-                divExchTextValue.Attributes.Add("token", intExchId.ToString());
+                divExchTextValue.Attributes.Add("token", intToken.ToString());
                 divExchTextValue.Attributes.Add("prevVal", "");
                 divExchTextValue.Attributes.Add("class", "bcgrey");// color >> bccgreen,bcred
             }
